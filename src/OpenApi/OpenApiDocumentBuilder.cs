@@ -202,11 +202,18 @@ public static class OpenApiDocumentBuilder
         // fail either check.
         if (op.RequiredScope != null || op.Tier > Authorization.RiskTier.T0)
             responses["403"] = new Dictionary<string, object?> { ["description"] = "Missing scope or tier exceeded" };
+        // Additional responses that share a status are joined into one description, one per line.
+        var extraDescriptions = new Dictionary<int, string>();
         foreach (AdditionalResponse extra in op.AdditionalResponses)
+        {
+            string description = extra.ErrorCode + ": " + extra.Description;
+            if (extraDescriptions.TryGetValue(extra.Status, out string? earlier)) description = earlier + "\n" + description;
+            extraDescriptions[extra.Status] = description;
             responses[extra.Status.ToString(CultureInfo.InvariantCulture)] = new Dictionary<string, object?>
             {
-                ["description"] = extra.ErrorCode + ": " + extra.Description
+                ["description"] = description
             };
+        }
         // 500 is written last, so an AdditionalResponse with status 500 gets replaced.
         responses["500"] = new Dictionary<string, object?> { ["description"] = "Internal error" };
         return responses;

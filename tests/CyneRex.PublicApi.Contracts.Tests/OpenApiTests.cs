@@ -89,6 +89,10 @@ public class OpenApiTests
     {
         var conflict = D(Responses(OpenApiDocumentBuilder.Build(), "/api/v1/tasks/{id}", "delete")["409"]);
         Assert.Equal("task_scheduler_owned: The task is owned by a scheduler job and cannot be deleted directly.", conflict["description"]);
+
+        var shared = (string)D(Responses(OpenApiDocumentBuilder.Build(), "/api/v1/projects/current/save", "post")["409"])["description"];
+        Assert.StartsWith("project_not_open: ", shared);
+        Assert.Contains("\nfailed_precondition: ", shared);
     }
 
     public class Leaf
