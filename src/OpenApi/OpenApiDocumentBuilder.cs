@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using CyneRex.PublicApi.Contracts.Common;
 using CyneRex.PublicApi.Contracts.Operations;
 
 namespace CyneRex.PublicApi.Contracts.OpenApi;
@@ -182,7 +183,7 @@ public static class OpenApiDocumentBuilder
             ["description"] = SuccessDescription(op.SuccessStatusCode)
         };
         // A 204 response never carries content, even when a schema is supplied.
-        if (responseSchema != null && op.SuccessStatusCode != 204)
+        if (responseSchema != null && op.SuccessStatusCode != ApiStatus.NoContent)
         {
             success["content"] = new Dictionary<string, object?>
             {
@@ -223,8 +224,8 @@ public static class OpenApiDocumentBuilder
     {
         switch (statusCode)
         {
-            case 201: return "Created";
-            case 204: return "No Content";
+            case ApiStatus.Created: return "Created";
+            case ApiStatus.NoContent: return "No Content";
             default: return "OK";
         }
     }

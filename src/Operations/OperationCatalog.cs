@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CyneRex.PublicApi.Contracts.Authorization;
+using CyneRex.PublicApi.Contracts.Common;
 
 namespace CyneRex.PublicApi.Contracts.Operations {
     /// <summary>
@@ -57,7 +58,7 @@ namespace CyneRex.PublicApi.Contracts.Operations {
         /// different wording.
         /// </summary>
         private static readonly AdditionalResponse NotFound = new AdditionalResponse(
-            404, "not_found",
+            ApiStatus.NotFound, "not_found",
             "The referenced resource (task/instance/tab/element/key) does not exist.");
 
         /// <summary>
@@ -65,7 +66,7 @@ namespace CyneRex.PublicApi.Contracts.Operations {
         /// tell an unknown window id apart from the generic not_found.
         /// </summary>
         private static readonly AdditionalResponse SessionNotFound = new AdditionalResponse(
-            404, "session_not_found",
+            ApiStatus.NotFound, "session_not_found",
             "No open WaitForUserAction window with this id.");
 
         /// <summary>
@@ -73,7 +74,7 @@ namespace CyneRex.PublicApi.Contracts.Operations {
         /// known, while this 409 means the window existed but has closed.
         /// </summary>
         private static readonly AdditionalResponse NoActiveInteraction = new AdditionalResponse(
-            409, "no_active_interaction",
+            ApiStatus.Conflict, "no_active_interaction",
             "The WaitForUserAction window with this id is no longer open.");
 
         /// <summary>
@@ -81,7 +82,7 @@ namespace CyneRex.PublicApi.Contracts.Operations {
         /// it.
         /// </summary>
         private static readonly AdditionalResponse DomUnavailable = new AdditionalResponse(
-            409, "dom_unavailable",
+            ApiStatus.Conflict, "dom_unavailable",
             "DOM text could not be retrieved right now (e.g. the page is navigating).");
 
         /// <summary>
@@ -89,7 +90,7 @@ namespace CyneRex.PublicApi.Contracts.Operations {
         /// to the pool.
         /// </summary>
         private static readonly AdditionalResponse InstanceBusy = new AdditionalResponse(
-            409, "instance_busy",
+            ApiStatus.Conflict, "instance_busy",
             "The instance is owned by a running task's worker thread and cannot be released.");
 
         /// <summary>
@@ -97,14 +98,14 @@ namespace CyneRex.PublicApi.Contracts.Operations {
         /// other way.
         /// </summary>
         private static readonly AdditionalResponse TaskSchedulerOwned = new AdditionalResponse(
-            409, "task_scheduler_owned",
+            ApiStatus.Conflict, "task_scheduler_owned",
             "The task is owned by a scheduler job and cannot be deleted directly.");
 
         /// <summary>
         /// This is listed only on instance_show. Hiding has no matching conflict response.
         /// </summary>
         private static readonly AdditionalResponse InstanceViewProtected = new AdditionalResponse(
-            409, "instance_view_protected",
+            ApiStatus.Conflict, "instance_view_protected",
             "The browser's view is protected and no WaitForUserAction window is open.");
 
         // Готовые "responses" блоки для типового набора ошибок — чтобы не повторять объекты литералов в каждой
@@ -138,7 +139,7 @@ namespace CyneRex.PublicApi.Contracts.Operations {
 
         // Блоки ошибок для операций Project Maker.
         private static readonly AdditionalResponse PmNotFound = new AdditionalResponse(
-            404, "not_found",
+            ApiStatus.NotFound, "not_found",
             "The referenced project/action/variable/list/table/spreadsheet does not exist (RESULT_NOT_FOUND).");
 
         /// <summary>
@@ -147,7 +148,7 @@ namespace CyneRex.PublicApi.Contracts.Operations {
         /// to tell them apart.
         /// </summary>
         private static readonly AdditionalResponse PmFailedPrecondition = new AdditionalResponse(
-            409, "failed_precondition",
+            ApiStatus.Conflict, "failed_precondition",
             "The project is not in a state that allows this operation (RESULT_FAILED_PRECONDITION).");
 
         /// <summary>
@@ -156,7 +157,7 @@ namespace CyneRex.PublicApi.Contracts.Operations {
         /// PmNotFound.
         /// </summary>
         private static readonly AdditionalResponse PmProjectNotOpen = new AdditionalResponse(
-            409, "project_not_open",
+            ApiStatus.Conflict, "project_not_open",
             "No project is open in the editor — open or create one first (RESULT_PROJECT_NOT_OPEN).");
 
         /// <summary>
@@ -182,7 +183,7 @@ namespace CyneRex.PublicApi.Contracts.Operations {
 
         // Ошибки операций, двигающих группы: коллизия координат с другой группой.
         private static readonly AdditionalResponse PmGroupsOverlap = new AdditionalResponse(
-            409, "failed_precondition",
+            ApiStatus.Conflict, "failed_precondition",
             "The requested position overlaps another group; the response lists the conflicting groups "
                 + "(RESULT_FAILED_PRECONDITION).");
 
@@ -205,7 +206,7 @@ namespace CyneRex.PublicApi.Contracts.Operations {
             string operationId, ApiDomain domain, HttpVerb method, string path, RiskTier tier, string? requiredScope,
             string description, bool implemented = true, bool isDeprecated = false,
             DateTimeOffset? sunsetDate = null,
-            int successStatusCode = 200,
+            int successStatusCode = ApiStatus.Ok,
             IReadOnlyList<AdditionalResponse>? additionalResponses = null,
             IReadOnlyList<QueryParameter>? query = null) {
             // Argument order must match the OperationDescriptor constructor exactly. Several
@@ -492,7 +493,7 @@ namespace CyneRex.PublicApi.Contracts.Operations {
             Op("task_create", ApiDomain.ZenvalorPoster, HttpVerb.Post, "/tasks", RiskTier.T3, "task:edit",
                "Add a task — imports a project whose code (incl. OwnCode) runs on start (RCE class)"),
             Op("task_delete", ApiDomain.ZenvalorPoster, HttpVerb.Delete, "/tasks/{id}", RiskTier.T1, "task:edit",
-               "Remove a task (interrupts running threads first)", successStatusCode: 204,
+               "Remove a task (interrupts running threads first)", successStatusCode: ApiStatus.NoContent,
                additionalResponses: NotFoundAndSchedulerOwned),
             Op("task_start", ApiDomain.ZenvalorPoster, HttpVerb.Post, "/tasks/{id}/start", RiskTier.T3, "task:control",
                "Start a task — executes project code incl. OwnCode (RCE class)", additionalResponses: NotFoundOnly),
@@ -560,7 +561,7 @@ namespace CyneRex.PublicApi.Contracts.Operations {
             Op("instance_release", ApiDomain.Instance, HttpVerb.Delete, "/instances/{id}", RiskTier.T1,
                "instance:control",
                "Release the instance back to the pool (the pool decides restart-vs-close; not a forced close)",
-               successStatusCode: 204, additionalResponses: NotFoundAndInstanceBusy),
+               successStatusCode: ApiStatus.NoContent, additionalResponses: NotFoundAndInstanceBusy),
             Op("tabs_list", ApiDomain.Instance, HttpVerb.Get, "/instances/{id}/tabs", RiskTier.T0, "instance:read",
                "List tabs", additionalResponses: NotFoundOnly),
             Op("tab_create", ApiDomain.Instance, HttpVerb.Post, "/instances/{id}/tabs", RiskTier.T1,
@@ -604,11 +605,11 @@ namespace CyneRex.PublicApi.Contracts.Operations {
 
             // ---- cross-cutting ----
             Op("auth_keys_create", ApiDomain.CrossCutting, HttpVerb.Post, "/auth/keys", RiskTier.T3, "admin",
-               "Issue an ApiKey (raw key shown once)", successStatusCode: 201),
+               "Issue an ApiKey (raw key shown once)", successStatusCode: ApiStatus.Created),
             Op("auth_keys_list", ApiDomain.CrossCutting, HttpVerb.Get, "/auth/keys", RiskTier.T3, "admin",
                "List keys (no raw key)"),
             Op("auth_keys_revoke", ApiDomain.CrossCutting, HttpVerb.Delete, "/auth/keys/{id}", RiskTier.T3, "admin",
-               "Revoke a key (immediate)", successStatusCode: 204, additionalResponses: NotFoundOnly),
+               "Revoke a key (immediate)", successStatusCode: ApiStatus.NoContent, additionalResponses: NotFoundOnly),
             Op("auth_whoami", ApiDomain.CrossCutting, HttpVerb.Get, "/auth/whoami", RiskTier.T0, null,
                "Scopes/tier of the current key"),
             Op("audit_get", ApiDomain.CrossCutting, HttpVerb.Get, "/audit", RiskTier.T0, "admin",

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using CyneRex.PublicApi.Contracts.Common;
 
 namespace CyneRex.PublicApi.Contracts.Operations;
 
@@ -21,7 +22,7 @@ public sealed class OperationDescriptor
         bool isImplemented = true,
         bool isDeprecated = false,
         DateTimeOffset? sunsetDate = null,
-        int successStatusCode = 200,
+        int successStatusCode = ApiStatus.Ok,
         IReadOnlyList<AdditionalResponse>? additionalResponses = null,
         IReadOnlyList<QueryParameter>? queryParameters = null)
     {
