@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CyneRex.PublicApi.Contracts.Authorization;
 using CyneRex.PublicApi.Contracts.Operations;
+using CyneRex.PublicApi.Contracts.Versioning;
 
 namespace CyneRex.PublicApi.Contracts.Capabilities;
 
@@ -25,7 +26,7 @@ public static class CapabilitiesManifestBuilder
         var manifest = new CapabilitiesManifest
         {
             Host = host,
-            Version = "1.3.0",
+            Version = ApiVersion.ContractVersion,
             ProductVersion = productVersion ?? string.Empty,
             CurrentScopes = auth?.GrantedScopes.ToList() ?? new List<string>(),
             CurrentMaxTier = (int)(auth?.MaxTier ?? RiskTier.T0)

@@ -53,7 +53,7 @@ public static class OpenApiDocumentBuilder
             ["info"] = new Dictionary<string, object?>
             {
                 ["title"] = "CyneRex PublicApi",
-                ["version"] = "1.3.0",
+                ["version"] = Versioning.ApiVersion.ContractVersion,
                 ["description"] = "Versioned, transport-neutral control plane for ProjectMaker and ZennoPoster."
             },
             ["servers"] = new List<object?>

@@ -65,7 +65,7 @@ public sealed class OperationDescriptor
     public IReadOnlyList<QueryParameter> QueryParameters { get; }
 
     /// <summary>Full route path: every catalog path is prefixed with /api/v1.</summary>
-    public string FullPath => "/api/v1" + PathTemplate;
+    public string FullPath => Versioning.ApiVersion.BasePath + PathTemplate;
 }
 
 public sealed class QueryParameter
