@@ -58,14 +58,14 @@ public static class CapabilitiesManifestBuilder
     {
         // The checks run in order, so only the first failing reason is reported: not_implemented,
         // then tier_too_low, then missing_scope.
-        if (!op.IsImplemented) return "not_implemented";
+        if (!op.IsImplemented) return CapabilityUnavailableReasons.NotImplemented;
 
         // With no auth context, everything above T0 is reported as tier_too_low.
         RiskTier maxTier = auth?.MaxTier ?? RiskTier.T0;
-        if (op.Tier > maxTier) return "tier_too_low";
+        if (op.Tier > maxTier) return CapabilityUnavailableReasons.TierTooLow;
 
         if (op.RequiredScope != null && (auth == null || !auth.HasScope(op.RequiredScope)))
-            return "missing_scope";
+            return CapabilityUnavailableReasons.MissingScope;
 
         return null;
     }

@@ -116,7 +116,7 @@ public static class OpenApiDocumentBuilder
 
         // Only ping passes without Authorization: the remaining operations inherit security at the document level
         // and cannot accidentally lose authorization in the OpenAPI catalog.
-        if (op.OperationId == "ping")
+        if (op.OperationId == OperationIds.Ping)
             operation["security"] = new List<object?>();
 
         // Path parameters come first, then query parameters in declaration order.
@@ -197,7 +197,7 @@ public static class OpenApiDocumentBuilder
             ["400"] = new Dictionary<string, object?> { ["description"] = "Bad request" }
         };
         // This mirrors the document-level security exemption for ping.
-        if (op.OperationId != "ping")
+        if (op.OperationId != OperationIds.Ping)
             responses["401"] = new Dictionary<string, object?> { ["description"] = "Missing or invalid key" };
         // 403 is listed whenever there is a scope or the tier is above T0, because a T0 key can
         // fail either check.
