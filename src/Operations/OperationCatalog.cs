@@ -6,7 +6,7 @@ using CyneRex.PublicApi.Contracts.Common;
 
 namespace CyneRex.PublicApi.Contracts.Operations {
     /// <summary>
-    /// Каталог всех REST-операций M1. Это <i>контрактные данные</i> (имена, маршруты, тиры, области) —
+    /// Каталог всех REST-операций. Это <i>контрактные данные</i> (имена, маршруты, тиры, области) —
     /// никакой бизнес-логики; поведение реализуют модули.
     /// </summary>
     public static class OperationCatalog {
@@ -34,17 +34,16 @@ namespace CyneRex.PublicApi.Contracts.Operations {
                 + "4000 are clamped. Cannot be combined with scale."),
             new QueryParameter("maxHeight", "integer", "Largest image height in pixels; 0 or omitted = no height-specific limit. Values above "
                 + "4000 are clamped. Cannot be combined with scale."),
-            new QueryParameter("scale", "string", "Pixels per schema unit as a decimal with '.' as the separator ("
-                + "1 = the schema window at 100% zoom); 0 or omitted = chosen automatically. Cannot be combined with maxWidth/maxHeight ("
-                + "400)."),
+            new QueryParameter("scale", "string", "Pixels per schema unit as a decimal with '.' as the separator "
+                + "(1 = the schema window at 100% zoom); 0 or omitted = chosen automatically. Cannot be combined with "
+                + "maxWidth/maxHeight (400)."),
         };
 
         // Параметры запроса для GET /actions/catalog/search.
         private static readonly IReadOnlyList<QueryParameter> CatalogSearchQuery = new[] {
             new QueryParameter("query", "string", "Free-text search over action names, descriptions and tags."),
             new QueryParameter("type", "string", "Restrict the search to one action type (catalog category tag, e.g. WebBrowser)."),
-            new QueryParameter("maxResults", "integer", "Maximum number of hits. Default "
-                + "10."),
+            new QueryParameter("maxResults", "integer", "Maximum number of hits. Default 10."),
         };
 
         // Параметры запроса для GET /code-api.
