@@ -10,8 +10,8 @@ if (args.Length == 0)
 {
     var schemas = new Dictionary<string, OpenApiDocumentBuilder.OperationBodySchemas>
     {
-        ["capabilities"] = new() { Response = JsonSchemaMapper.ForType(typeof(CapabilitiesManifest)) },
-        ["auth_whoami"] = new() { Response = JsonSchemaMapper.ForType(typeof(WhoamiResponse)) },
+        [OperationIds.Capabilities] = new() { Response = JsonSchemaMapper.ForType(typeof(CapabilitiesManifest)) },
+        [OperationIds.AuthWhoami] = new() { Response = JsonSchemaMapper.ForType(typeof(WhoamiResponse)) },
     };
     Console.WriteLine(JsonSerializer.Serialize(OpenApiDocumentBuilder.Build(schemas), new JsonSerializerOptions { WriteIndented = true }));
     return 0;
